@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" CodeBehind="DoSubmit.aspx.cs" Inherits="DoSubmit" %>
