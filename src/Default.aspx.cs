@@ -209,7 +209,7 @@ public partial class _Default : System.Web.UI.Page
                     int com = 0;
                     ConfirmContent = "try{";//提示操作的js
                     ConfirmContent += "var Spreadsheet = document.getElementById('Spreadsheet');"; //提示操作的js
-                    for (int r = 0; r < (dt.Rows.Count - startRow); r++)
+                    for (int r = 0; r <= (dt.Rows.Count - startRow); r++)
                     {
                         for (int c = 0; c <= (dt.Columns.Count - startCom); c++)
                         {

@@ -79,7 +79,7 @@ public partial class ReportRight : System.Web.UI.Page
         reportNO= Session["reportNO"].ToString();
 
         Session["unitNo"] = tvUnit.SelectedNode.Value;
-        Session["unitName"] = tvUnit.SelectedNode.Text.Substring(tvUnit.SelectedNode.Value.Length - 1);
+        Session["unitName"] = tvUnit.SelectedNode.Text.Substring(tvUnit.SelectedNode.Value.Length);
         Response.Write("<script type='text/javascript'>");
         Response.Write("window.parent.contentIfr.location.href='Default.aspx?No=" + reportNO + "&&Type=" + Session["Type"].ToString() + "'");
         Response.Write("</script>");
