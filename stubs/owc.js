@@ -36,6 +36,7 @@
     };
     Object.defineProperty(sheet.Protection, 'Enabled', { set: function (v) { each(function (x) { x.input.readOnly = v && x.Locked; }); } });
     obj.ActiveSheet = sheet;
+    obj.style.display = 'none';
     obj.parentNode.insertBefore(table, obj.nextSibling);
     //报表文件：Row、Cell（ss:Index 可跳过空行、空列）、Data
     var url = obj.querySelector('param[name=XMLURL]');
