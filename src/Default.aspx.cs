@@ -202,6 +202,11 @@ public partial class _Default : System.Web.UI.Page
                         startCom = startCom * 26 + (resultStr[i] - 'A' + 1);//得到正确开始列数
                     }
                 }
+                else
+                {//未填起始位置时从 A1 开始
+                    startRow = 1;
+                    startCom = 1;
+                }
                 if (type.Equals("excel"))
                 {
                     DataTable dt = getDTfromExcel().Tables[0];//获取Excel中的数据
@@ -226,7 +231,7 @@ public partial class _Default : System.Web.UI.Page
                             }
                             if (isBangOwc)
                             {
-                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + dt.Rows[row - 1][com - 1].ToString() + "';"; //提示操作的js
+                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + HttpUtility.JavaScriptStringEncode(dt.Rows[row - 1][com - 1].ToString()) + "';"; //提示操作的js
                             }
                         }
                     }
@@ -245,7 +250,7 @@ public partial class _Default : System.Web.UI.Page
                     {
 
                         lineData = sr.ReadLine();
-                        if (lineData.Substring(0, 3).Equals("$$$"))
+                        if (lineData.StartsWith("$$$"))
                         {
                             continue;
                         }
@@ -256,6 +261,7 @@ public partial class _Default : System.Web.UI.Page
                         aryText = lineData.Split(',');
                         lstArr.Add(aryText);
                     }
+                    sr.Close();
                     int row = 0;
                     int com = 0;
                     ConfirmContent = "try{";//提示操作的js
@@ -277,7 +283,7 @@ public partial class _Default : System.Web.UI.Page
                             }
                             if (isBangOwc)
                             {
-                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + ((string[])lstArr[r])[c].ToString() + "';"; //提示操作的js
+                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + HttpUtility.JavaScriptStringEncode(((string[])lstArr[r])[c].ToString()) + "';"; //提示操作的js
                             }
                         }
                     }
@@ -388,7 +394,7 @@ public partial class _Default : System.Web.UI.Page
         ConfirmContent += "var Spreadsheet = document.getElementById('Spreadsheet');";
         foreach (DataRow dr in dtReport.Rows)
         {
-            ConfirmContent += "Spreadsheet.ActiveSheet.Range('" + dr[0] + dr[1] + "').Value = '" + dr[2] + "';";
+            ConfirmContent += "Spreadsheet.ActiveSheet.Range('" + dr[0] + dr[1] + "').Value = '" + HttpUtility.JavaScriptStringEncode(dr[2].ToString()) + "';";
         }
     }
 

@@ -10,6 +10,6 @@ public partial class DoSubmit : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        Response.Write(Request.Form["txtRes"]);
+        Response.Write(HttpUtility.HtmlEncode(Request.Form["txtRes"]));
     }
 }

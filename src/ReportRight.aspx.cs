@@ -39,7 +39,7 @@ public partial class ReportRight : System.Web.UI.Page
     private void BindNode()
     {
         TreeNode Node1 = new TreeNode();
-        Node1.Text = modelUnit.UNITNAME;
+        Node1.Text = modelUnit.UNITNO + modelUnit.UNITNAME;
         Node1.Value = modelUnit.UNITNO;
         tvUnit.Nodes.Add(Node1);
         BindChildNode(Node1, Node1.Value);

@@ -11,6 +11,10 @@ public partial class SelectItem : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (IsPostBack)
+        {//树已保存在视图状态中
+            return;
+        }
         System.Data.OleDb.OleDbConnection conn = new
    System.Data.OleDb.OleDbConnection("Provider=SQLOLEDB;Data Source=.;Initial Catalog=yybb;User ID=sa;Password=YOUR_PASSWORD;Persist Security Info=True;");
         string sqlz = "select MC from tbYLXMBMDY";

@@ -57,7 +57,7 @@ public partial class updataAccess : System.Web.UI.Page
         try
         {
             DataRow[] kjDateRow = myDataset.Tables[0].Select("MC in ('kjqfrom','kjqto')");
-            string start = kjDateRow[0][1].ToString();
+            string start = int.Parse(kjDateRow[0][1].ToString()).ToString();
             string end = kjDateRow[1][1].ToString();
             int splitCount = 0;
             if (start.Equals(end))
@@ -93,18 +93,18 @@ public partial class updataAccess : System.Web.UI.Page
 
                 DataRow[] sysmsgDT = myDataset.Tables[0].Select("MC like '%_" + start + "'");
                 sql = "";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_XMSR WHERE UnitNo = '" + modelUnit.UNITNO + "'";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_XMCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_BZCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_YYFYZB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_YYCBHZB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
+                sql = sql + " DELETE FROM tb" + ZT + start + "_MZZYCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
                 OleDbCommand msCommand = new OleDbCommand();
                 for (int j = 0; j < sysmsgDT.Length; j++)
                 {
                     string mc = sysmsgDT[j][0].ToString().Substring(0, sysmsgDT[j][0].ToString().IndexOf('_'));
                     sql = sql + " DELETE FROM tb" + ZT + start + "_GZL WHERE MC = ? AND UnitNo = '" + modelUnit.UNITNO + "'";
                     msCommand.Parameters.AddWithValue("@MC", mc);
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_XMSR WHERE UnitNo = '" + modelUnit.UNITNO + "'";
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_XMCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_BZCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_YYFYZB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_YYCBHZB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
-                    sql = sql + " DELETE FROM tb" + ZT + start + "_MZZYCB WHERE UnitNo = '" + modelUnit.UNITNO + "'";
                     sql = sql + " INSERT INTO tb" + ZT + start + "_GZL VALUES('" + modelUnit.UNITNO + "',?,'" + float.Parse(sysmsgDT[j][1].ToString()) + "')";
                     msCommand.Parameters.AddWithValue("@MC", mc);
                 }
@@ -116,35 +116,41 @@ public partial class updataAccess : System.Web.UI.Page
 
                 myConnection.Open();
                 sql = "";
-                sql = "INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_XMSR (UnitNo,xmbm,xmlx,sl,je) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,xmlx,sl,je FROM tbxmsr WHERE kjq = '" + start + "'";
+                sql = "INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_XMSR (UnitNo,xmbm,xmlx,sl,je) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,xmlx,sl,je FROM tbxmsr WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
-                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_XMCB (UnitNo,xmbm,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,fyys,mzsx,sj FROM tbxmcb WHERE kjq = '" + start + "'";
+                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_XMCB (UnitNo,xmbm,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,fyys,mzsx,sj FROM tbxmcb WHERE kjq = ?";
 
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
-                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_BZCB (UnitNo,xmbm,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,fyys,mzsx,sj FROM tbbzcb WHERE kjq = '" + start + "'";
+                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_BZCB (UnitNo,xmbm,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,fyys,mzsx,sj FROM tbbzcb WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
-                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_YYFYZB (UnitNo,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,fyys,mzsx,sj FROM tbyyfyzb WHERE kjq = '" + start + "'";
+                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_YYFYZB (UnitNo,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,fyys,mzsx,sj FROM tbyyfyzb WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
-                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_YYCBHZB (UnitNo,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,fyys,mzsx,sj FROM tbyycbhzb WHERE kjq = '" + start + "'";
+                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_YYCBHZB (UnitNo,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,fyys,mzsx,sj FROM tbyycbhzb WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
-                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_MZZYCB (UnitNo,mzzy,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,mzzy,fyys,mzsx,sj FROM tbmzzycb WHERE kjq = '" + start + "'";
+                sql = " INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_MZZYCB (UnitNo,mzzy,fyys,mzsx,sj) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,mzzy,fyys,mzsx,sj FROM tbmzzycb WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
+                    myCommand.Parameters.AddWithValue("@kjq", start);
                     myCommand.ExecuteNonQuery();
                 }
                 myConnection.Close();

@@ -144,6 +144,10 @@ namespace System.Data.OleDb
 
         public int ExecuteNonQuery()
         {
+            if (Connection.inner.State != ConnectionState.Open)
+            {
+                throw new InvalidOperationException("ExecuteNonQuery 需要打开的连接");
+            }
             Match m = Regex.Match(CommandText, @"^\s*INSERT\s+INTO\s+\[ODBC;(.*?)\]\.(\w+)\s*\((.*?)\)\s*(SELECT\s.*)$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             if (!m.Success)
             {

@@ -19,6 +19,7 @@ namespace YYHS
         {
             using (OleDbConnection conn = new OleDbConnection(strConnString))
             {
+                conn.Open();
                 return new OleDbCommand(sql, conn).ExecuteNonQuery();
             }
         }
@@ -53,6 +54,7 @@ namespace YYHS
                 OleDbCommand cmd = new OleDbCommand("CREATE TABLE " + tmpTable + " (Col varchar(10), Row int, Data varchar(255)) INSERT INTO " + tmpTable + " SELECT Col, Row, Data FROM tb" + zt + month + "_Data WHERE UnitNo = ? AND NO = ?", conn);
                 cmd.Parameters.AddWithValue("@UnitNo", unitNo);
                 cmd.Parameters.AddWithValue("@NO", no);
+                conn.Open();
                 cmd.ExecuteNonQuery();
             }
             return tmpTable;

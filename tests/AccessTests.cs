@@ -28,11 +28,11 @@ public class AccessTests
         Site site = new Site();
         site.Login("1001");
         Assert.DoesNotContain("上传数据出错", Upload(site, "shuju.zip"));
-        Assert.Equal("2 2 2 2 2 2 2 1 2 2 2 2 2 2 ", Rows());
+        Assert.Equal("2 2 2 2 2 2 2 0 2 2 2 2 2 2 ", Rows());
         Assert.Equal("mzrc\t120\nzyrc\t30", Site.Sql("SELECT MC, SJ FROM tb001202611_GZL WHERE UnitNo = '1001' ORDER BY MC"));
         Assert.Equal("x1\tx1\t2.5\t2.5", Site.Sql("SELECT xmbm, xmlx, sl, je FROM tb001202612_XMSR WHERE UnitNo = '1001' AND xmbm = 'x1'"));
         Upload(site, "shuju.zip");
-        Assert.Equal("2 2 2 2 2 2 2 1 2 2 2 2 2 2 ", Rows());
+        Assert.Equal("2 2 2 2 2 2 2 0 2 2 2 2 2 2 ", Rows());
         Assert.Contains("alert('上传数据出错，请联系管理员')", Upload(site, "bad.zip"));
     }
 }

@@ -84,6 +84,7 @@ public class FrameTests
     {
         Site site = new Site();
         Assert.Matches("查询种类.*门诊收入.*住院收入.*药品收入", site.Get("SelectItem.aspx").Replace("\n", ""));
-        Assert.Equal("B3,120⊥C4,7.5", site.Post("DoSubmit.aspx", ("txtRes", "B3,120⊥C4,7.5")));
+        Assert.Single(Regex.Matches(site.Post("SelectItem.aspx", ("__EVENTTARGET", "TreeView1"), ("__EVENTARGUMENT", "sel|0_0")), "门诊收入"));
+        Assert.Equal("B3,120⊥C4,7.5&lt;8", site.Post("DoSubmit.aspx", ("txtRes", "B3,120⊥C4,7.5<8")));
     }
 }

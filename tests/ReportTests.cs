@@ -46,13 +46,15 @@ public class ReportTests
     {
         const string report = "Default.aspx?No=101&&Type=KJ";
         Site site = OpenWithMonth("10", report);
-        string html = site.Post(report, ("SelectData", Site.Month), ("txtRes", "B3,100⊥B3,120⊥C4,7.5"), ("btnAddData", "提交"));
+        string html = site.Post(report, ("SelectData", Site.Month), ("txtRes", "B3,100⊥B3,120⊥C4,7.5⊥D5,it's"), ("btnAddData", "提交"));
         Assert.Contains("alert('提交报表成功')", html);
         Assert.Contains("Range('C4').Value = '7.5';", html);
-        Assert.Equal("B\t3\t120\nC\t4\t7.5", Site.Sql("SELECT Col, Row, Data FROM " + Table + " WHERE UnitNo = '10' AND NO = '101' ORDER BY Col"));
+        Assert.Contains("Range('D5').Value = 'it\\u0027s';", html);
+        Assert.Equal("B\t3\t120\nC\t4\t7.5\nD\t5\tit's", Site.Sql("SELECT Col, Row, Data FROM " + Table + " WHERE UnitNo = '10' AND NO = '101' ORDER BY Col"));
         html = site.Post(report, ("SelectData", Site.Month), ("btnOpen", "查询"));
         Assert.Contains("Range('B3').Value = '120';", html);
         Assert.Contains("Range('C4').Value = '7.5';", html);
+        Assert.Contains("Range('D5').Value = 'it\\u0027s';", html);
         Assert.Contains("alert('请输入有效数据')", site.Post(report, ("SelectData", Site.Month), ("txtRes", ""), ("btnAddData", "提交")));
     }
 
@@ -68,7 +70,9 @@ public class ReportTests
             Assert.Contains("Spreadsheet.ActiveSheet.Cells" + cell, html);
         }
         Assert.DoesNotContain("Cells(3,3)", html);
-        Assert.DoesNotContain("ActiveSheet.Cells(", site.Post(report, ("FileUploadExcel", xls), ("txtstartIndex", ""), ("btnUpSubmit", "Excel上传")));
+        html = site.Post(report, ("FileUploadExcel", xls), ("txtstartIndex", ""), ("btnUpSubmit", "Excel上传"));
+        Assert.Contains("Spreadsheet.ActiveSheet.Cells(2,2).Value = '22'", html);
+        Assert.Contains("Spreadsheet.ActiveSheet.Cells(1,4).Value = 'it\\u0027s'", html);
     }
 
     [Fact]
@@ -76,9 +80,9 @@ public class ReportTests
     {
         const string report = "Default.aspx?No=101&&Type=KJ";
         Site site = Site.Open("10", report);
-        byte[] text = System.Text.Encoding.ASCII.GetBytes("a,b,c,d,1,2,3\n$$$ skip\nx,y,z,w,4,5,6\n" + new string('-', 40) + "\nq,q,q,q,9,9,9\n");
+        byte[] text = System.Text.Encoding.ASCII.GetBytes("a,b,c,d,1,2,3\n$$$ skip\nx,y,z,w,4,5,it's\n\n" + new string('-', 40) + "\nq,q,q,q,9,9,9\n");
         string html = site.Post(report, ("FileUploadExcel", ("t.txt", text)), ("txtstartIndex", "B2"), ("btnTextUpSubmit", "文本上传"));
-        foreach (string cell in new[] { "(2,2).Value = '1'", "(3,2).Value = '2'", "(4,2).Value = '3'", "(2,3).Value = '4'", "(4,3).Value = '6'" })
+        foreach (string cell in new[] { "(2,2).Value = '1'", "(3,2).Value = '2'", "(4,2).Value = '3'", "(2,3).Value = '4'", "(4,3).Value = 'it\\u0027s'" })
         {
             Assert.Contains("Spreadsheet.ActiveSheet.Cells" + cell, html);
         }

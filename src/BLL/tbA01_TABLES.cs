@@ -67,7 +67,7 @@ namespace BLL
                 string row = m.Groups[2].Value;
                 DAL.DbHelperSQL.ExecuteSql("DELETE FROM " + table + " WHERE UnitNo = ? AND NO = ? AND Col = ? AND Row = ?"
                     + " INSERT INTO " + table + " (UnitNo, NO, Col, Row, Data) VALUES (?, ?, ?, ?, ?)", unitNo, no, col, row, unitNo, no, col, row, m.Groups[3].Value);
-                strJS += "Spreadsheet.ActiveSheet.Range('" + col + row + "').Value = '" + m.Groups[3].Value + "';";
+                strJS += "Spreadsheet.ActiveSheet.Range('" + col + row + "').Value = '" + System.Web.HttpUtility.JavaScriptStringEncode(m.Groups[3].Value) + "';";
             }
             return strJS;
         }

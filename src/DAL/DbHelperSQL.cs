@@ -29,7 +29,12 @@ namespace DAL
         /// </summary>
         public static int ExecuteSql(string sql, params object[] values)
         {
-            return GetCommand(sql, values).ExecuteNonQuery();
+            OleDbCommand cmd = GetCommand(sql, values);
+            using (cmd.Connection)
+            {
+                cmd.Connection.Open();
+                return cmd.ExecuteNonQuery();
+            }
         }
 
         private static OleDbCommand GetCommand(string sql, object[] values)
