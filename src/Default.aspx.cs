@@ -80,7 +80,7 @@ public partial class _Default : System.Web.UI.Page
             {
                 return;
             }
-            Session["Type"] = Request.QueryString["Type"].ToString();
+            Session["Type"] = Request.QueryString["Type"];
             if (Request.QueryString["Type"].Equals("KJ"))
             {
                 btnCal.Visible = false;
@@ -283,7 +283,7 @@ public partial class _Default : System.Web.UI.Page
                             }
                             if (isBangOwc)
                             {
-                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + HttpUtility.JavaScriptStringEncode(((string[])lstArr[r])[c].ToString()) + "';"; //提示操作的js
+                                ConfirmContent += "Spreadsheet.ActiveSheet.Cells(" + row + "," + com + ").Value = '" + HttpUtility.JavaScriptStringEncode(((string[])lstArr[r])[c]) + "';"; //提示操作的js
                             }
                         }
                     }
@@ -335,14 +335,14 @@ public partial class _Default : System.Web.UI.Page
     protected void btnOpen_Click(object sender, EventArgs e)
     {
         getReportCell();
-        selectReport((string)SelectData.SelectedItem.Text, false);
+        selectReport(SelectData.SelectedItem.Text, false);
     }
 
     /// <summary>
     /// 获取填报的报表
     /// </summary>
     /// <param name="DataMonth"></param>
-    private void selectReport(string DataMonth,bool KIorGL)
+    private void selectReport(string DataMonth,bool KJorGL)
     {
         try
         {
@@ -353,10 +353,10 @@ public partial class _Default : System.Web.UI.Page
             }
             try
             { 
-                string str_Title = Session["unitNo"].ToString() + "  " + (string)Session["unitName"].ToString();
+                string str_Title = Session["unitNo"].ToString() + "  " + Session["unitName"].ToString();
                 string path = Server.MapPath("~") + "\\up\\";
                 Global.m_strDateD = DataMonth + "01";
-                string tmpFileName = YYHS.ClassYYBB.GetTableData(reportNo, DataMonth, Global.m_strZT, str_Title, "直报", path, KIorGL, null);
+                string tmpFileName = YYHS.ClassYYBB.GetTableData(reportNo, DataMonth, Global.m_strZT, str_Title, "直报", path, KJorGL, null);
                 string strSQLForTmpFile = "SELECT Col,Row,Data FROM " + tmpFileName;
                 OleDbConnection myConnection = new OleDbConnection(Global.strConnString);
                 OleDbCommand myCommand = new OleDbCommand(strSQLForTmpFile, myConnection);
@@ -437,7 +437,7 @@ public partial class _Default : System.Web.UI.Page
         {
             ConfirmContent += "var Spreadsheet = document.getElementById('Spreadsheet');";
             string[] strData = txtRes.Text.Split('⊥');
-            string chaWan = bllTables.insertNum(strDataTable, strData, Request.QueryString["NO"].ToString(), Session["unitNo"].ToString(),SelectData.Text);
+            string chaWan = bllTables.insertNum(strDataTable, strData, Request.QueryString["NO"], Session["unitNo"].ToString(),SelectData.Text);
             if (!string.IsNullOrEmpty(chaWan))
             {
                 ConfirmContent += chaWan;
@@ -480,10 +480,10 @@ public partial class _Default : System.Web.UI.Page
                 emptyJS();
                 if (!string.IsNullOrEmpty(txtstartIndex.Text))
                 {
-                    Regex sA01 = new Regex(@"\D*");
-                    Regex sA02 = new Regex(@"\d*");
-                    string resultStr = sA02.Replace(txtstartIndex.Text.ToUpper(), "");
-                    string resultInt = sA01.Replace(txtstartIndex.Text.ToUpper(), "");
+                    Regex regInt = new Regex(@"\D*");
+                    Regex regStr = new Regex(@"\d*");
+                    string resultStr = regStr.Replace(txtstartIndex.Text.ToUpper(), "");
+                    string resultInt = regInt.Replace(txtstartIndex.Text.ToUpper(), "");
                     startRow = int.Parse(resultInt);
                     for (int i = 0; i < resultStr.Length; i++)
                     {
@@ -526,7 +526,7 @@ public partial class _Default : System.Web.UI.Page
     protected void btnCal_Click(object sender, EventArgs e)
     {
         getReportCell();
-        selectReport((string)SelectData.SelectedItem.Text,true);
+        selectReport(SelectData.SelectedItem.Text,true);
     }
     #endregion
 }
