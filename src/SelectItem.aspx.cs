@@ -23,9 +23,9 @@ public partial class SelectItem : System.Web.UI.Page
         DataSet ds = new DataSet();
         oda.Fill(ds);
         conn.Close();
-        BandTree(ds);
+        BindTree(ds);
     }
-    public void BandTree(DataSet ds)
+    public void BindTree(DataSet ds)
     {
         TreeNode Node1 = new TreeNode();
         Node1.Text = "查询种类";

@@ -33,10 +33,10 @@ public partial class updataAccess : System.Web.UI.Page
             msconnstring += System.Configuration.ConfigurationManager.AppSettings["Initial"].ToString() + ";";
             msconnstring += System.Configuration.ConfigurationManager.AppSettings["UserID"].ToString() + ";";
             msconnstring += System.Configuration.ConfigurationManager.AppSettings["Password"].ToString();
-            getDTfromExcel();
+            getDTfromAccess();
         }
     }
-    private void getDTfromExcel()
+    private void getDTfromAccess()
     {
         FileUploadAccess.SaveAs(Server.MapPath("~") + "\\up\\shuju.zip");
         Response.Write("<script>alert('上传数据成功')</script>");
@@ -66,8 +66,8 @@ public partial class updataAccess : System.Web.UI.Page
             }
             else
             {
-                splitCount += (int.Parse(end.Substring(0, 4).ToString()) - int.Parse(start.Substring(0, 4).ToString())) * 12;
-                splitCount += int.Parse(end.Substring(4).ToString()) - int.Parse(start.Substring(4).ToString());
+                splitCount += (int.Parse(end.Substring(0, 4)) - int.Parse(start.Substring(0, 4))) * 12;
+                splitCount += int.Parse(end.Substring(4)) - int.Parse(start.Substring(4));
             }
             string sql = "";
             string filePath = Server.MapPath("~")+"\\up\\dateoutput_temp.mdb";
@@ -115,7 +115,6 @@ public partial class updataAccess : System.Web.UI.Page
                 msConnection.Close();
 
                 myConnection.Open();
-                sql = "";
                 sql = "INSERT INTO [" + MSSQLCONN + "].tb" + ZT + start + "_XMSR (UnitNo,xmbm,xmlx,sl,je) SELECT '" + modelUnit.UNITNO + "' AS UnitNo,xmbm,xmlx,sl,je FROM tbxmsr WHERE kjq = ?";
                 using (OleDbCommand myCommand = new OleDbCommand(sql, myConnection))
                 {
@@ -156,7 +155,7 @@ public partial class updataAccess : System.Web.UI.Page
                 myConnection.Close();
                 if (int.Parse(start.Substring(4)) == 12)
                 {
-                    start = (int.Parse(start.Substring(0, 4)) + 1) + "" + "01";
+                    start = (int.Parse(start.Substring(0, 4)) + 1) + "01";
                 }
                 else
                 {
